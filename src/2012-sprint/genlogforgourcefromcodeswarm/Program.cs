@@ -31,7 +31,7 @@ namespace genlogforgourcefromcodeswarm
                 string[] spinner = { "\\", "|", "/", "—"};
 
 
-                using (StreamWriter sw = new StreamWriter(file.Directory + "\\gource.log"))
+                using (StreamWriter sw = new StreamWriter(Path.Combine(file.DirectoryName, "gource.log")))
                 {
                     foreach (DataRowView drv in bsSource)
                     {
