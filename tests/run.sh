@@ -1,8 +1,8 @@
 #!/bin/bash
 # Builds the program and runs each of its jobs under Mono, as a user does.
 cd "$(dirname "$0")/.." || exit 1
-dotnet build src/2012-sprint/genlogforgourcefromcodeswarm -nologo -v q || exit 1
-exe=$PWD/src/2012-sprint/genlogforgourcefromcodeswarm/bin/Debug/net48/genlogforgourcefromcodeswarm.exe
+dotnet build src/genlogforgourcefromcodeswarm -nologo -v q || exit 1
+exe=$PWD/src/genlogforgourcefromcodeswarm/bin/Debug/net48/genlogforgourcefromcodeswarm.exe
 tmp=$(mktemp -d)
 passed=0 failed=0
 check() {
